@@ -18,6 +18,8 @@ namespace Keysight.Uxm.Boards
 
         readonly Dictionary<string, ISynchronizedInstrument> syncInstrumentPool = new Dictionary<string, ISynchronizedInstrument>();
 
+        readonly Dictionary<string, IInstrumentMonitor> monitorPool = new Dictionary<string, IInstrumentMonitor>();
+
         public BoardInstrumentManager(string targetBoard, Func<string[], ISynchronizedInstrument> syncInstrumentFactory, Func<string[], IInstrumentMonitor> monitorFactory)
         {
             this.syncInstrumentFactory = syncInstrumentFactory;
@@ -44,7 +46,17 @@ namespace Keysight.Uxm.Boards
 
         public IInstrumentMonitor GetMonitor(string targetMonitor)
         {
-            throw new NotImplementedException();
+            try
+            {
+                return monitorPool[targetMonitor];
+            }
+            catch (KeyNotFoundException)
+            {
+                var monitor = this.monitorFactory(new[] { this.SourceBoard, targetMonitor });
+                this.monitorPool[targetMonitor] = monitor;
+
+                return monitor;
+            }
         }
 
         public void ReleaseInstrument(string targetInstrument)
@@ -53,7 +65,6 @@ namespace Keysight.Uxm.Boards
 
         public void ReleaseMonitor(string targetMonitor)
         {
-            throw new NotImplementedException();
         }
 
         #region Factory
@@ -77,6 +88,15 @@ namespace Keysight.Uxm.Boards
 
         void dipose(bool disposing)
         {
+            if (disposing)
+            {
+                foreach (var instrument in this.syncInstrumentPool.Values)
+                    instrument.Dispose();
+                foreach (var monitor in this.monitorPool.Values)
+                    monitor.Dispose();
+                this.syncInstrumentPool.Clear();
+                this.monitorPool.Clear();
+            }
         }
 
         #endregion IDisposable Support

@@ -53,7 +53,7 @@ namespace Keysight.Uxm.Boards
 
         public void Dispose()
         {
-            throw new NotImplementedException();
+            dispose(true);
         }
 
         void dispose(bool disposing)
@@ -76,40 +76,74 @@ namespace Keysight.Uxm.Boards
         {
             add
             {
-                throw new NotImplementedException();
+                this.boardInstrumentManager.GetInstrument(Device).Disconnected += value;
             }
 
             remove
             {
-                throw new NotImplementedException();
+                this.boardInstrumentManager.GetInstrument(Device).Disconnected -= value;
             }
         }
 
         public string Query(byte[] query, int timeout)
         {
-            throw new NotImplementedException();
+            try
+            {
+                return this.boardInstrumentManager.GetInstrument(Device).Query(query, timeout);
+            }
+            finally
+            {
+                this.boardInstrumentManager.ReleaseInstrument(Device);
+            }
         }
 
         public string Query(byte[] query)
         {
-            throw new NotImplementedException();
+            return Query(query, 4000);
         }
 
         public void Connect()
         {
-            throw new NotImplementedException();
+            try
+            {
+                this.boardInstrumentManager.GetInstrument(Device).Connect();
+            }
+            finally
+            {
+                this.boardInstrumentManager.ReleaseInstrument(Device);
+            }
         }
 
         public void Disconnect()
         {
-            throw new NotImplementedException();
+            try
+            {
+                this.boardInstrumentManager.GetInstrument(Device).Disconnect();
+            }
+            finally
+            {
+                this.boardInstrumentManager.ReleaseInstrument(Device);
+            }
         }
 
         public object Clone()
         {
-            throw new NotImplementedException();
+            return MemberwiseClone();
         }
 
-        public bool Connected { get { throw new NotImplementedException(); } }
+        public bool Connected
+        {
+            get
+            {
+                try
+                {
+                    return this.boardInstrumentManager.GetInstrument(Device).Connected;
+                }
+                finally
+                {
+                    this.boardInstrumentManager.ReleaseInstrument(Device);
+                }
+            }
+        }
     }
 }
