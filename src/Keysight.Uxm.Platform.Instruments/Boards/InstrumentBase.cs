@@ -13,19 +13,16 @@ namespace Keysight.Uxm.Platform.Boards
         {
             get
             {
-                ISynchronizedInstrument i = this.privateInstrument;
-                if (i != null)
-                    return i;
-                throw new ObjectDisposedException(this.GetType().ToString());
+                return this.privateInstrument ?? throw new ObjectDisposedException(this.GetType().ToString());
             }
         }
 
         /// <summary>Initializes a new instance of the <see cref="InstrumentBase" /> class.</summary>
-        /// <param name="i">The i.</param>
+        /// <param name="instrument">The instrument.</param>
         /// <exception cref="ArgumentNullException"></exception>
-        public InstrumentBase(ISynchronizedInstrument i)
+        public InstrumentBase(ISynchronizedInstrument instrument)
         {
-            this.privateInstrument = i != null ? i : throw new ArgumentNullException(nameof(i));
+            this.privateInstrument = instrument ?? throw new ArgumentNullException(nameof(instrument));
         }
 
         public string Address => this.Instrument.Address;
@@ -38,7 +35,7 @@ namespace Keysight.Uxm.Platform.Boards
 
         public void Disconnect() => this.Instrument.Disconnect();
 
-        public void Dispose() => Interlocked.Exchange<ISynchronizedInstrument>(ref this.privateInstrument, null)?.Dispose();
+        public void Dispose() => Interlocked.Exchange(ref this.privateInstrument, null)?.Dispose();
 
         public virtual void Reset()
         {
