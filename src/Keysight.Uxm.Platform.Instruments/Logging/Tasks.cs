@@ -8,7 +8,7 @@ namespace Keysight.Uxm.Platform.Logging
 	public static class Tasks
     {
         /// <summary>Command Execution -- command -- sent without response expected</summary>
-        public const EventTask Execute = (EventTask)(EventTask.None + 1);
+        public const EventTask Execute = EventTask.None + 1;
 
         /// <summary>Query Execution. sent command / query then wait for responses
         /// only one QueryTask at one time, no parallell query support so far
