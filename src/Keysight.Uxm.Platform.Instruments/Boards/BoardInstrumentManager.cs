@@ -78,15 +78,15 @@ namespace Keysight.Uxm.Boards
 
         public void Dispose()
         {
-            dipose(true);
+            dispose(true);
         }
 
         ~BoardInstrumentManager()
         {
-            dipose(false);
+            dispose(false);
         }
 
-        void dipose(bool disposing)
+        void dispose(bool disposing)
         {
             if (disposing)
             {
